@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Attached to the game-over screen; every handler is empty.
+/// </summary>
+public class GameOverBachHandleScript : MonoBehaviour
+{
+	// Use this for initialization
+	void Awake()
+    {
+	}
+	void OnEnable()
+    {
+	}
+	void Start ()
+    {
+	
+	}
+	void Update ()
+    {
+		
+	}
+}
