@@ -98,16 +98,10 @@ public static class Program
         Console.WriteLine();
     }
 
-    static GameObject Make(string name, GameObject parent)
+    static GameObject Make(string name, GameObject parent, Vector3 position = default)
     {
         GameObject go = new GameObject(name);
         go.transform.parent = parent?.transform;
-        return go;
-    }
-
-    static GameObject Make(string name, GameObject parent, Vector3 position)
-    {
-        GameObject go = Make(name, parent);
         go.transform.localPosition = position;
         return go;
     }
