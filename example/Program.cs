@@ -144,7 +144,7 @@ public static class Program
         Make("Background", click.PauseSoundButton).AddComponent<UISlicedSprite>();
 
         click.Game_overHUD = Make("Game_overHUD", null);
-        click.Game_overHUD.AddComponent<GameOverBachHandleScript>();
+        click.Game_overHUD.AddComponent<GameOverBackHandleScript>();
         click.ShopHUD = Make("ShopHUD", null);
 
         click.MeCharacterHUD = Make("MeCharacterHUD", null);

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Attached to the game-over screen; every handler is empty.
 /// </summary>
-public class GameOverBachHandleScript : MonoBehaviour
+public class GameOverBackHandleScript : MonoBehaviour
 {
 	// Use this for initialization
 	void Awake()
