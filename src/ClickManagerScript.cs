@@ -170,14 +170,14 @@ public class ClickManagerScript : MonoBehaviour
     {
         if(!shareButtonBool)
         {
-        TweenPosition.Begin(bgGrid.gameObject,0.5f,new Vector3(0f, 21.81496f, 0f));
-        TweenPosition.Begin(grid.gameObject,0.5f,new Vector3(0f, 21.81496f, 0f));
+        TweenPosition.Begin(bgGrid,0.5f,new Vector3(0f, 21.81496f, 0f));
+        TweenPosition.Begin(grid,0.5f,new Vector3(0f, 21.81496f, 0f));
             
             shareButtonBool =  true;
         }
         else{
-        TweenPosition.Begin(bgGrid.gameObject,0.5f,new Vector3(0f, -137.095f, 0f));
-        TweenPosition.Begin(grid.gameObject,0.5f,new Vector3(0f, -137.095f, 0f));
+        TweenPosition.Begin(bgGrid,0.5f,new Vector3(0f, -137.095f, 0f));
+        TweenPosition.Begin(grid,0.5f,new Vector3(0f, -137.095f, 0f));
             shareButtonBool=false;
         }
     }
@@ -210,7 +210,7 @@ public class ClickManagerScript : MonoBehaviour
         // everything that must run while paused cannot use them.
         Time.timeScale = 0f ;
         Game_pauseHUD.SetActiveRecursively(true);
-        TweenPosition.Begin(MovingPanel_GamePauseHUD.gameObject,0.5f,new Vector3(56.9537f, 0f, 15.66136f));
+        TweenPosition.Begin(MovingPanel_GamePauseHUD,0.5f,new Vector3(56.9537f, 0f, 15.66136f));
     }
 
     
@@ -276,7 +276,7 @@ public class ClickManagerScript : MonoBehaviour
         // stays on.
         Time.timeScale = 1f ;
         _gameStateValue.gameState = GameState.GameRunning;
-        TweenPosition.Begin(MovingPanel_GamePauseHUD.gameObject,0.5f,new Vector3(-65.36075f,0,0));
+        TweenPosition.Begin(MovingPanel_GamePauseHUD,0.5f,new Vector3(-65.36075f,0,0));
         // 0.6 s lets the 0.5 s slide-out finish before the panel is hidden.
         Invoke("DisableGamePauseHUD", 0.6f);
     }

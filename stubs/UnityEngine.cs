@@ -96,7 +96,6 @@ namespace UnityEngine
             Application.objects.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public bool active { get { return activeSelf; } }
 
         internal bool activeInHierarchy
