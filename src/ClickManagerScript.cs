@@ -206,8 +206,8 @@ public class ClickManagerScript : MonoBehaviour
     public void PauseClickBtn()
     {
         _gameStateValue.gameState = GameState.GamePaused;
-        // Freezing time stops gameplay, but Invoke and the tweens here go by scaled time, so
-        // everything that must run while paused cannot use them.
+        // Freezing time stops gameplay and Invoke; the tween runs in real time, so the panel still
+        // slides in while paused.
         Time.timeScale = 0f ;
         Game_pauseHUD.SetActiveRecursively(true);
         TweenPosition.Begin(MovingPanel_GamePauseHUD,0.5f,new Vector3(56.9537f, 0f, 15.66136f));
