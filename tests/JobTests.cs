@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/jobs.md, then the rules they rest on. Each test starts the game as
+/// One test for each thing the game does, then the rules they rest on. Each test starts the game as
 /// example/Program.cs does, on cleared PlayerPrefs, and drives it with the same typed lines.
 /// </summary>
 public class JobTests
